@@ -27,10 +27,9 @@ namespace DrawMethod_LBT_Y_GL_N
                     double x = d["x"];    //插入点X坐标
                     double y = d["y"];    //插入点Y坐标
                     double z = d["z"];    //插入点Z坐标
-                    // 北偏角 is added as read, with no degree-to-radian conversion, while a is in
-                    // radians; the sum rotates the solid about Z by the heading plus the leg angle
-                    // less a right angle.
-                    double beiPJ = d["北偏角"] + a - Math.PI / 2;    //北偏角+支柱角度
+                    // 北偏角 is in degrees like P and a; the sum rotates the solid about Z by the
+                    // heading plus the leg angle less a right angle.
+                    double beiPJ = d["北偏角"] * Math.PI / 180 + a - Math.PI / 2;    //北偏角+支柱角度
 
                     // Widths are divided by sin(a) to give their run along the slanted leg; a of 0
                     // or 180 degrees makes these infinite.

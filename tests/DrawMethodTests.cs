@@ -10,7 +10,7 @@ public class DrawMethodTests
     private static Dictionary<string, double> Inputs() => new Dictionary<string, double>
     {
         ["GLH"] = 100, ["GLW1"] = 100, ["GLW2"] = 50, ["GLL1"] = 30, ["GLL2"] = 10, ["P"] = 45, ["W"] = 40,
-        ["a"] = 30, ["x"] = 1000, ["y"] = 2000, ["z"] = 3000, ["北偏角"] = 5 * Math.PI / 6,
+        ["a"] = 30, ["x"] = 1000, ["y"] = 2000, ["z"] = 3000, ["北偏角"] = 150,
     };
 
     private static Action<Dictionary<string, string>, Dictionary<string, double>, List<ulong>> Draw()
