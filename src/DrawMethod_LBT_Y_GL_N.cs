@@ -5,7 +5,6 @@ using System.Web.UI.WebControls;
 using MainFormWithIterface;
 using Calveren.Plugin;
 using Point = Calveren.Plugin.Point;
-using ValueTuple = System.ValueTuple;
 
 namespace DrawMethod_LBT_Y_GL_N
 {
