@@ -86,8 +86,8 @@ namespace DrawMethod_LBT_Y_GL_N
 
                     // s must hold a "color" key the web colour converter can read, otherwise this
                     // line throws.
-                    var cone = (Color)new WebColorConverter().ConvertFromString(s["color"]);
-                    Tools.SetObjectColor(id, cone.R, cone.G, cone.B);
+                    var color = (Color)new WebColorConverter().ConvertFromString(s["color"]);
+                    Tools.SetObjectColor(id, color.R, color.G, color.B);
                 });
         }
     }
